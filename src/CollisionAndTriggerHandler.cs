@@ -45,7 +45,7 @@ public class CollisionAndTriggerHandler : MonoBehaviour
             if (isTriggeredObjectDestroyAfterTrigger)
                 Destroy(collider.gameObject, triggeredObjectDestroyAfterTriggerTime);
             if (isScriptedObjectDestroyAfterTrigger)
-                Destroy(this, scriptedObjectDestroyAfterTriggerTime);
+                Destroy(gameObject, scriptedObjectDestroyAfterTriggerTime);
         }
     }
 
@@ -59,7 +59,7 @@ public class CollisionAndTriggerHandler : MonoBehaviour
             if (isCollidedObjectDestroyAfterCollision)
                 Destroy(collision.gameObject, collidedObjectDestroyAfterColliderTime);
             if (isScriptedObjectDestroyAfterCollision)
-                Destroy(this, scriptedObjectDestroyAfterColliderTime);
+                Destroy(gameObject, scriptedObjectDestroyAfterColliderTime);
         }
     }
 }

@@ -179,6 +179,7 @@ public class GameTests
         var handler = scene.cutSceneTrigger.GetComponent<CollisionAndTriggerHandler>();
         handler.isScriptedObjectDestroyAfterTrigger = true;
         handler.scriptedObjectDestroyAfterTriggerTime = 1;
+        scene.obstacle.GetComponent<CollisionAndTriggerHandler>().isScriptedObjectDestroyAfterCollision = true;
         Assert.Equal("", Output(() =>
         {
             scene.cutSceneTrigger.SendMessage("OnTriggerEnter", scene.obstacle.GetComponent<Collider>());
@@ -189,11 +190,13 @@ public class GameTests
             scene.Act("cutscene");
             scene.Act("cutscene");
             scene.Wait(0.9f);
-            Assert.True(handler);
+            Assert.True(scene.cutSceneTrigger);
             scene.Wait(0.2f);
-            Assert.False(handler);
+            Assert.False(scene.cutSceneTrigger);
             scene.Act("hit");
             scene.Act("hit");
+            scene.Wait(Scene.Frame);
+            Assert.False(scene.obstacle);
         });
         Assert.Equal(1, Count(output, "Trigger Called"));
         Assert.Equal(1, Count(output, "Collision called"));
