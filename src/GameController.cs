@@ -49,8 +49,7 @@ public class GameController : MonoBehaviour
 		if (vehicleArray.Length == 0) {
             return;
         }
-        int index = 0;
-        index = PlayerPrefs.GetInt (PrefsConstants.SELECTED_VEHICLE, 0);
+        int index = PlayerPrefs.GetInt (PrefsConstants.SELECTED_VEHICLE, 0);
         // The saved index must be below vehicleArray.Length. Only that vehicle stays active.
         currentVehicle = vehicleArray [index];
 		for (int i = 0; i < vehicleArray.Length; i++) {
