@@ -72,8 +72,8 @@ public class GameController : MonoBehaviour
                 levelInfo [i].parentLevelObject.SetActive (false);
         }
         // The disable list runs after the enable list, so an object in both ends up inactive.
-        for (int i2 = 0; i2 < levelInfo [currentLevelNo].objectsToEnable.Length; i2++)
-            levelInfo [currentLevelNo].objectsToEnable [i2].SetActive (true);
+        for (int j = 0; j < levelInfo [currentLevelNo].objectsToEnable.Length; j++)
+            levelInfo [currentLevelNo].objectsToEnable [j].SetActive (true);
         for (int k = 0; k < levelInfo [currentLevelNo].objectsToDisable.Length; k++)
             levelInfo [currentLevelNo].objectsToDisable [k].SetActive (false);
     }
