@@ -21,9 +21,9 @@ public class MyAnimatorController : MonoBehaviour
     /// </summary>
     public void transitAnimations(int index)
     {
-        String currentValue = parametersList[index].nameOfParameter;
-        bool paramValue = animator.GetBool(currentValue);
-        animator.SetBool(currentValue, !paramValue);
+        String parameterName = parametersList[index].nameOfParameter;
+        bool paramValue = animator.GetBool(parameterName);
+        animator.SetBool(parameterName, !paramValue);
     }
 
    
