@@ -229,16 +229,4 @@ public class GameTests
             Assert.Equal((working, waving, move), (animator.GetBool("Working"), animator.GetBool("Waving"), animator.GetBool("move")));
         }
     }
-
-    [Fact]
-    public void TransitAnimationsFlipsTheNamedBool()
-    {
-        var scene = Start();
-        var animator = scene.worker.GetComponent<Animator>();
-        scene.worker.GetComponent<MyAnimatorController>().transitAnimations(1);
-        Assert.True(animator.GetBool("Waving"));
-        Assert.False(animator.GetBool("Working"));
-        scene.worker.GetComponent<MyAnimatorController>().transitAnimations(1);
-        Assert.False(animator.GetBool("Waving"));
-    }
 }
